@@ -1,0 +1,36 @@
+using System;
+using UnityEngine;
+
+public class M_Date : MonoBehaviour
+{
+    private static DateTime startDate;
+    private static DateTime today;
+
+    void Awake()
+    {
+        SetStartDate();
+    }
+
+    private void SetStartDate()
+    {
+        if (PlayerPrefs.HasKey("DateInitialized"))
+        {
+            // Parsed with the current culture, matching how ToString wrote it.
+            startDate = Convert.ToDateTime(PlayerPrefs.GetString("DateInitialized"));
+        }
+        else
+        {
+            startDate = DateTime.Now;
+            PlayerPrefs.SetString("DateInitialized", startDate.ToString());
+        }
+    }
+
+    public static int GetDaysPassed()
+    {
+        today = DateTime.Now;
+        TimeSpan passed = today.Subtract(startDate);
+        double totalDays = passed.TotalDays;
+        // Truncates, so 1.9 days counts as 1.
+        return (int)totalDays;
+    }
+}
