@@ -205,6 +205,7 @@ public class M_Game : MonoBehaviour {
 	public void GotoGameOverScene (){
 		Camera.main.transform.eulerAngles = new Vector3 (30, 0, 0);
 		M_Menu.I.ChooseScene(9, -1, -1, -1, -1);
+		M_Score.I.StartCoroutine(M_Score.I.GameOverScoreCounter(1f, 0.25f));
 		M_Heyzap.I.GameOverInterstitialShow();
 
 		if (M_Score.I.LastGameTotalDiamond > 0) {

@@ -1,0 +1,3 @@
+public enum AudioEventName {
+	WhiteWallHit, DiamondHit, WallHit, WhitePointHit, GameOver, ShopItemUnlock, LevelUp, ButtonClick
+}

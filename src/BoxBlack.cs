@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BoxBlack : MonoBehaviour {
+
+	public Renderer boxBlackChildBlackMC_00;
+}

@@ -1,0 +1,3 @@
+public enum appName {
+	facebook, instagram, gooleplay
+}
