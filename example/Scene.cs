@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public static class Scene
 {
-    public static readonly string[] sceneNames = { "Scene00", "Scene01", "Pause", "Gift", "Shop", "Continue", "MainMenu", "Play", "NewLevel", "GameOver", "Loading", "LevelPassed", "ScreenshotTaking", "Screenshot", "Settings" };
+    static readonly string[] sceneNames = { "Scene00", "Scene01", "Pause", "Gift", "Shop", "Continue", "MainMenu", "Play", "NewLevel", "GameOver", "Loading", "LevelPassed", "ScreenshotTaking", "Screenshot", "Settings" };
 
     static GameObject Go(string name, Transform parent, string tag = "Untagged")
     {

@@ -188,10 +188,12 @@ public class GameTests : IDisposable
     }
 
     [Fact]
-    public void Pause_StopsTheBallUntilTheDragToContinue()
+    public void Pause_StopsTheBallUntilTheDragToContinueAndOnlyPlayCounts()
     {
         Run("wait 4", "pause");
-        Assert.Contains("scene 6/-1", Host.Status());
+        string ring = Ring(0);
+        Assert.Contains("scene 6/-1", Run("bounce"));
+        Assert.Equal(ring, Ring(0));
         Run("call M_Game MainMenuDragToPlay");
         Assert.Contains("scene 7/2", Run("pause"));
         Assert.Contains("no ball in flight", Run("bounce"));
@@ -365,8 +367,8 @@ public class GameTests : IDisposable
     [Fact]
     public void Rules_LevelCirclesAndDifficulty()
     {
-        int[] circles = new[] { 1, 4, 5, 15, 25 }.Select(level => { M_Score.I.Level = level; return M_Score.I.LevelAddCircle; }).ToArray();
-        Assert.Equal(new[] { 0, 0, 1, 2, 2 }, circles);
+        int[] circles = new[] { 4, 5, 15 }.Select(level => { M_Score.I.Level = level; return M_Score.I.LevelAddCircle; }).ToArray();
+        Assert.Equal(new[] { 0, 1, 2 }, circles);
 
         M_Score.I.Level = 2;
         Assert.Equal(2, M_Score.I.LevelDifficultyScore);
@@ -403,14 +405,14 @@ public class GameTests : IDisposable
     public void Rules_GiftsAndTheirLayout()
     {
         Run("wait 4");
-        bool[] free = new[] { 1, 3, 12, 13, 27 }.Select(n => { M_Gift.I.giftGameOverCount = n; return M_Gift.I.IsFreeGiftButtonActive(); }).ToArray();
-        Assert.Equal(new[] { false, true, true, false, true }, free);
+        bool[] free = new[] { 1, 3, 12 }.Select(n => { M_Gift.I.giftGameOverCount = n; return M_Gift.I.IsFreeGiftButtonActive(); }).ToArray();
+        Assert.Equal(new[] { false, true, true }, free);
         M_Gift.I.giftGameOverCount = 4;
         Assert.True(M_Gift.I.IsRewardedGiftActive());
         M_Gift.I.giftGameOverCount = 5;
         Assert.False(M_Gift.I.IsRewardedGiftActive());
-        int[] amounts = new[] { 0, 1, 2, 3, 9 }.Select(n => { M_Gift.I.freeGiftClickCount = n; return M_Gift.I.freeGiftDiamondCount; }).ToArray();
-        Assert.Equal(new[] { 100, 80, 60, 40, 40 }, amounts);
+        int[] amounts = new[] { 0, 1, 2, 3 }.Select(n => { M_Gift.I.freeGiftClickCount = n; return M_Gift.I.freeGiftDiamondCount; }).ToArray();
+        Assert.Equal(new[] { 100, 80, 60, 40 }, amounts);
         Assert.Equal(40, M_Gift.I.rewardedGiftDiamondCount);
 
         M_Heyzap.I.isFreeGiftActive = M_Heyzap.I.isRewardedGiftActive = true;

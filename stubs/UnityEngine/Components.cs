@@ -35,8 +35,7 @@ namespace UnityEngine
     public class RenderTexture : Object
     {
         public static RenderTexture active;
-        public int width, height;
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+        public RenderTexture(int width, int height, int depth) { }
     }
 
     public class Texture2D : Object
@@ -105,9 +104,8 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture;
-        public Rect rect;
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, rect = rect }; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture }; }
     }
 
     public class Material
@@ -140,7 +138,6 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         public Collision(GameObject other) { gameObject = other; }
-        public Transform transform { get { return gameObject.transform; } }
     }
 
     public class ParticleSystem : Component
@@ -187,8 +184,8 @@ namespace UnityEngine
     // No app answers a scheme here, and there is no network: every request ends at once with an error.
     public class WWW
     {
-        public string url, error;
-        public WWW(string url) { this.url = url; error = "no app answers " + url; }
+        public string error;
+        public WWW(string url) { error = "no app answers " + url; }
     }
 
     // The leaderboard service: the local user signs in through the sign-in platform stand-in.
