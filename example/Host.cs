@@ -26,18 +26,22 @@ public static class Host
         return Status();
     }
 
+    // Each command but wait runs inside a frame, as a touch does: the frame ends before the status line.
     public static string Run(string command)
     {
         string[] words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         string note = "";
+        float number = 0;
+        if ((words[0] == "wait" || words[0] == "drag") && (words.Length < 2 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out number)))
+            return Commands;
         switch (words[0])
         {
             case "wait":
-                for (int i = (int)Math.Round(Number(words[1]) * 60); i > 0; i--) PlayerLoop.Frame(1 / 60f);
+                for (int i = (int)Math.Round(number * 60); i > 0; i--) PlayerLoop.Frame(1 / 60f);
                 break;
             case "drag":
                 // 720 px across the screen; 96 px turn the rings one slot.
-                FingerGestures.RaiseFingerDragMove(0, new Vector2(Screen.width / 2f, Screen.height / 2f), new Vector2(Number(words[1]), 0));
+                FingerGestures.RaiseFingerDragMove(0, new Vector2(Screen.width / 2f, Screen.height / 2f), new Vector2(number, 0));
                 break;
             case "bounce":
                 note = Bounce();
@@ -54,12 +58,13 @@ public static class Host
                 note = shown == null ? "no active object " + words[1] : Show(shown.transform, "");
                 break;
             default:
-                return "commands: wait S, drag DX, bounce, call OBJECT METHOD [ARG], pause, show OBJECT";
+                return Commands;
         }
+        if (words[0] != "wait") PlayerLoop.Frame(1 / 60f);
         return (note == "" ? "" : note.TrimEnd() + "\n") + Status();
     }
 
-    static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }
+    const string Commands = "commands: wait S, drag DX, bounce, call OBJECT METHOD [ARG], pause, show OBJECT";
 
     // The physics stand-in: the ball lands on what stands under it, falling through empty slots.
     static string Bounce()

@@ -40,7 +40,7 @@ public class GameTests : IDisposable
     {
         Run("wait 4");
         while (!needs.All(Ring(0).Contains)) Run("call M_Game GameoverTapToRestart");
-        Run("wait 0.1", "call M_Game MainMenuDragToPlay");
+        Run("call M_Game MainMenuDragToPlay");
     }
 
     void TurnTo(char slot)
@@ -179,12 +179,17 @@ public class GameTests : IDisposable
     {
         GameOverScreen();
         Transform oldRing = M_Game.I.gameCircleCont.GetChild(0);
-        string status = Run("call M_Game GameoverTapToRestart", "wait 0.1");
-        Assert.Contains("scene 6/-1 ball Ball0", status);
-        Assert.Equal(0, M_Score.I.Score);
+        Assert.Contains("scene 6/-1 ball Ball0", Run("call M_Game GameoverTapToRestart"));
         Assert.True(oldRing == null);
         Assert.Matches("^W[BP$]{9}$", Ring(0));
         Assert.Equal(1, M_Score.I.Level);
+
+        Assert.Contains("Score=\"0\"", Run("call M_Game MainMenuDragToPlay"));
+        TurnTo(Ring(0).First(c => "BP$".Contains(c)));
+        Run("bounce");
+        int score = M_Score.I.Score;
+        Assert.True(score > 0);
+        Assert.Contains("Score=\"" + score + "\"", Run("wait 1"));
     }
 
     [Fact]
@@ -209,7 +214,7 @@ public class GameTests : IDisposable
         Run("call M_Settings VibroToggle", "call M_Settings ControlDirectionToggle", "call M_Audio SoundFxToggle", "call M_Audio MusicToggle");
         Assert.True(M_Settings.I.vibroBlackLine.activeSelf && M_Audio.I.soundFXBlackLine.activeSelf && M_Audio.I.musicBlackLine.activeSelf);
         Assert.Equal(-1, M_Settings.I.ReverseGameImage.transform.localScale.x);
-        Run("call M_Settings ClickFacebookLikeButton", "wait 0.1");
+        Run("call M_Settings ClickFacebookLikeButton");
         Assert.Contains("open url: https://www.facebook.com/", Printed);
         Assert.Contains("scene 6/-1", Run("call M_Settings ClickSettingBackButton"));
 
@@ -224,7 +229,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Rate_OpensTheStorePage()
     {
-        Run("wait 4", "call M_Rate ClickRateButton", "wait 0.1");
+        Run("wait 4", "call M_Rate ClickRateButton");
         Assert.Contains("open url: https://play.google.com/store/apps/details?id=", Printed);
     }
 
@@ -254,7 +259,7 @@ public class GameTests : IDisposable
 
         for (int i = 0; i < 10; i++) Run("call M_Heyzap ShopRewardedShow");
         Assert.Equal(200, M_Score.I.TotalDiamond);
-        Run("call M_Shop CloseShopMenu", "wait 0.1");
+        Run("call M_Shop CloseShopMenu");
         Assert.True(GameObject.Find("ShopAlert") != null);
 
         Run("call M_Shop OpenShopMenu", "call ShopItem1 ShopItemClick");
