@@ -36,10 +36,11 @@ public class Character : MonoBehaviour {
 			return;
 		}
 
+		Box box = collision.gameObject.GetComponent<Box>();
 		if (collision.gameObject.GetComponent<BoxBlack>() != null) {
 			M_Game.I.GameOver();
-		} else if (collision.gameObject.GetComponent<Box>() != null) {
-			BreakBox(collision.gameObject.GetComponent<Box>());
+		} else if (box != null) {
+			BreakBox(box);
 		}
 	}
 
