@@ -30,7 +30,7 @@ public class M_OpenUrl : MonoBehaviour
 			w = new WWW ("instagram://user?username=" + instagramUserName);
 			break;
 		case appName.gooleplay:
-			w = new WWW ("market://details?q=" + bundleID);
+			w = new WWW ("market://details?id=" + bundleID);
 			break;
 		default:
 			break;
@@ -50,7 +50,7 @@ public class M_OpenUrl : MonoBehaviour
 				Application.OpenURL ("instagram://user?username=" + instagramUserName);
 				break;
 			case appName.gooleplay:
-				Application.OpenURL ("market://details?q=" + bundleID);
+				Application.OpenURL ("market://details?id=" + bundleID);
 				break;
 			default:
 				break;

@@ -53,6 +53,9 @@ public class M_Share : MonoBehaviour
 		Camera.main.transform.position = new Vector3 (0, 20.5f, -26.6f);
 
 		yield return new WaitForEndOfFrame ();
+		if (screenshot != null)
+			Destroy (screenShotImage.sprite);
+		Destroy (screenshot);
 		screenshot = new Texture2D ((int)width, (int)height, TextureFormat.ARGB32, false);
 		screenshot.ReadPixels (new Rect (0, 0, width, height), 0, 0, false);
 		screenshot.Apply ();
@@ -89,9 +92,7 @@ public class M_Share : MonoBehaviour
 
 	public IEnumerator ButtonShareTextureClickIE ()
 	{
-		// The file name uses the current time with colons, which are not allowed in file names on
-		// some file systems.
-		string screenShotPath = Application.persistentDataPath + "/" + DateTime.Now.ToString ("dd-MM-yyyy_HH:mm:ss") + "_" + ScreenshotName;
+		string screenShotPath = Application.persistentDataPath + "/" + DateTime.Now.ToString ("dd-MM-yyyy_HH-mm-ss") + "_" + ScreenshotName;
 		File.WriteAllBytes (screenShotPath, screenshot.EncodeToPNG ());
 
 		while (!File.Exists (screenShotPath))

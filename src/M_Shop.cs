@@ -67,7 +67,7 @@ public class M_Shop : MonoBehaviour
         for (int i = 0; i < M_Game.I.characterPrefabs.Length; i++)
         {
             GameObject g = Instantiate(M_Game.I.characterPrefabs[i].transform.GetChild(0).gameObject, childCamera.transform.GetChild(0));
-            g.transform.localScale = new Vector3(0, 0, 0);
+            g.transform.localScale = new Vector3(1, 1, 1);
             g.transform.localPosition = new Vector3(0, 0, 0);
             g.transform.localEulerAngles = new Vector3(-40, 20, 0);
             // Waits a frame so the new model is in place before the camera renders it.
@@ -92,6 +92,7 @@ public class M_Shop : MonoBehaviour
             // Clears both so later rendering goes back to the screen.
             RenderTexture.active = null;
             childCamera.targetTexture = null;
+            Destroy(tempRT);
         }
         childCamera.gameObject.SetActive(false);
         yield return new WaitForEndOfFrame();

@@ -61,6 +61,7 @@ public class GameTests : IDisposable
     [Fact]
     public void Launch_LoadingScreenThenMainMenuWithRingsBannerAndSignIn()
     {
+        Assert.Equal(1, GameObject.Find("Model Holder").transform.GetChild(0).localScale.x);
         Assert.Contains("scene 10/-1", Run("call M_Shop OpenShopMenu"));
         Assert.Contains("promo: requested", Printed);
         Assert.Contains("ads: started", Printed);
@@ -298,7 +299,9 @@ public class GameTests : IDisposable
         Assert.Equal(1280, GameObject.Find("ScreenshotImage").GetComponent<UnityEngine.UI.Image>().sprite.texture.height);
         Assert.Contains("scene 9/-1", Run("call M_Share ButtonShareTextureClick", "wait 0.2"));
         Assert.Matches("share: 720x1280 image, \"OMG! I scored [12] points", Printed);
-        byte[] png = File.ReadAllBytes(Directory.GetFiles(dataPath, "*.png").OrderBy(File.GetLastWriteTime).Last());
+        string file = Directory.GetFiles(dataPath, "*.png").OrderBy(File.GetLastWriteTime).Last();
+        Assert.DoesNotContain(":", Path.GetFileName(file));
+        byte[] png = File.ReadAllBytes(file);
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
 
         Run("wait 1", "call M_Share ButtonScreenShotClick", "wait 0.2");

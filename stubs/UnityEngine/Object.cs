@@ -82,6 +82,7 @@ namespace UnityEngine
                 c.gameObject.components.Remove(c);
                 c.destroyed = true;
             }
+            else obj.destroyed = true;
         }
 
         // Active game objects, depth first from the scene's roots.
