@@ -45,7 +45,7 @@ public class Character : MonoBehaviour {
 	}
 
 	void BreakBox (Box box) {
-		GameObject brokenArc = (GameObject)Instantiate(M_Game.I.arc_00_BrokenPrefabs[Random.Range(0, M_Game.I.arc_00_BrokenPrefabs.Length)]);
+		GameObject brokenArc = Instantiate(M_Game.I.arc_00_BrokenPrefabs[Random.Range(0, M_Game.I.arc_00_BrokenPrefabs.Length)]);
 		brokenArc.transform.position = box.transform.position;
 
 		M_Audio.I.PlayOneShot(AudioEventName.WallHit);

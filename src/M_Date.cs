@@ -28,9 +28,7 @@ public class M_Date : MonoBehaviour
     public static int GetDaysPassed()
     {
         today = DateTime.Now;
-        TimeSpan passed = today.Subtract(startDate);
-        double totalDays = passed.TotalDays;
         // Truncates, so 1.9 days counts as 1.
-        return (int)totalDays;
+        return (int)today.Subtract(startDate).TotalDays;
     }
 }

@@ -171,7 +171,7 @@ public class M_Game : MonoBehaviour {
 			box.boxBlackChildBlackMC_00.enabled = true;
 		}
 
-		GameObject exposionPart = (GameObject)Instantiate(ballExposionPartsPrefabs[0]);
+		GameObject exposionPart = Instantiate(ballExposionPartsPrefabs[0]);
 		exposionPart.transform.position = Character.I.transform.position;
 
 		foreach (Transform exposionPiece in exposionPart.transform) {
@@ -325,7 +325,7 @@ public class M_Game : MonoBehaviour {
 		}
 
 		for (int ii = 0; ii < circleCount; ii++) {
-			CircleCont cc = (CircleCont)Instantiate(circleContPrefab, gameCircleCont);
+			CircleCont cc = Instantiate(circleContPrefab, gameCircleCont);
 			cc.transform.localPosition = new Vector3 (0, 0, 50);
 			cc.transform.localEulerAngles = new Vector3 (0, 0, 0);
 			// Circles start at zero scale and are grown later by the spring ScaleTo on the
@@ -336,7 +336,7 @@ public class M_Game : MonoBehaviour {
 				int num = 10*ii+jj;
 				Transform tempTransform = cc.transform.GetChild(0).GetChild(jj);
 				if (tempBoxList[num][0] == -1) {
-					WhiteBox whiteBox = (WhiteBox)Instantiate(whiteBoxPrefab);
+					WhiteBox whiteBox = Instantiate(whiteBoxPrefab);
 					whiteBox.transform.SetParent(tempTransform);
 
 					whiteBox.transform.localScale = new Vector3 (12.85f, 13f, 39f);
@@ -344,7 +344,7 @@ public class M_Game : MonoBehaviour {
 					whiteBox.transform.localEulerAngles = new Vector3 (0, 180, 0);
 				} else {
 					bool isDiffEmpty = false;
-					Box tempBox = (Box)Instantiate(boxPrefab[tempBoxList[num][0]]);
+					Box tempBox = Instantiate(boxPrefab[tempBoxList[num][0]]);
 					tempBox.transform.SetParent(tempTransform);
 
 					tempBox.transform.localScale = new Vector3 (12.85f, 13f, 39f);
@@ -366,7 +366,7 @@ public class M_Game : MonoBehaviour {
 					if (yy == xx) {
 						if (!isDiffEmpty) {
 							if (UnityEngine.Random.Range(0, 3) != 0) {
-								GameObject temp = (GameObject)Instantiate(whitePointContPrefab);
+								GameObject temp = Instantiate(whitePointContPrefab);
 								temp.transform.SetParent(tempBox.transform);
 								temp.transform.localScale = new Vector3 (1, 1, 1);
 								// Range(-5, 5) gives -5..4, so tilt is an even angle from -10 to
@@ -374,7 +374,7 @@ public class M_Game : MonoBehaviour {
 								temp.transform.localEulerAngles = new Vector3 (0, 0, UnityEngine.Random.Range(-5, 5) * 2);
 								tempBox.whitePointCont = temp;
 							} else {
-								GameObject temp = (GameObject)Instantiate(diamondContPrefab);
+								GameObject temp = Instantiate(diamondContPrefab);
 								temp.transform.SetParent(tempBox.transform);
 								temp.transform.localScale = new Vector3 (1, 1, 1);
 								temp.transform.localEulerAngles = new Vector3 (0, 0, UnityEngine.Random.Range(-5, 5) * 2);
@@ -419,7 +419,7 @@ public class M_Game : MonoBehaviour {
 		// The extra black-box ring is added after the playable circles. LevelUpCheck treats a
 		// single remaining child as the level being cleared, so this ring is expected to be the
 		// last one left.
-		CircleCont lastCC = (CircleCont)Instantiate(circleContPrefab, gameCircleCont);
+		CircleCont lastCC = Instantiate(circleContPrefab, gameCircleCont);
 		lastCC.transform.localPosition = new Vector3 (0, 0, 50);
 		lastCC.transform.localScale = new Vector3 (0, 0, 0);
 
@@ -433,7 +433,7 @@ public class M_Game : MonoBehaviour {
 		for (int ii = 0; ii < lastCC.transform.GetChild(0).childCount; ii++) {
 			Transform tempTransform = lastCC.transform.GetChild(0).GetChild(ii);
 
-			BoxBlack boxBlack = (BoxBlack)Instantiate(boxBlackPrefab);
+			BoxBlack boxBlack = Instantiate(boxBlackPrefab);
 			boxBlack.transform.SetParent(tempTransform);
 
 			boxBlack.transform.localScale = new Vector3 (12.85f, 13f, 39f);

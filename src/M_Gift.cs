@@ -34,8 +34,7 @@ public class M_Gift : MonoBehaviour {
 		get
 		{
 			// One fifth of the cheapest ball price, truncated; e.g. 250 gives 50.
-			int giftDiamond = (int) (M_Shop.I.minBallPrice * 0.2f);
-			return giftDiamond;
+			return (int) (M_Shop.I.minBallPrice * 0.2f);
 		}
 	}
 

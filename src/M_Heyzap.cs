@@ -121,8 +121,7 @@ public class M_Heyzap : MonoBehaviour {
 		{
 			HZIncentivizedAd.Fetch();
 		}
-		bool isAvailable = HZIncentivizedAd.IsAvailable();
-		return isAvailable;
+		return HZIncentivizedAd.IsAvailable();
 	}
 
 	public void GameOverRewardedShow()

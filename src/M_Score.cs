@@ -209,7 +209,7 @@ public class M_Score : MonoBehaviour
 	{
 		AddScore (s);
 
-		Text t = Instantiate (AddedScoreTextPrefab, AddScoreCont) as Text;
+		Text t = Instantiate (AddedScoreTextPrefab, AddScoreCont);
 
 		t.text = "+" + s;
 		t.transform.position = beginPos + new Vector3 (0, 2, 0);
@@ -331,7 +331,7 @@ public class M_Score : MonoBehaviour
 
 		float levelProgressionWEAddCircle = 100f / (LevelAddCircle + 1);
 		// totalBoxCount of zero divides by zero here.
-		float newProgression = (100f * M_Game.I.brokenCircleCount / (LevelAddCircle + 1)) + (((float)((totalBoxCount + 1) - (currentBoxCount)) / ((float)totalBoxCount)) * levelProgressionWEAddCircle);
+		float newProgression = (100f * M_Game.I.brokenCircleCount / (LevelAddCircle + 1)) + (((float)((totalBoxCount + 1) - (currentBoxCount)) / totalBoxCount) * levelProgressionWEAddCircle);
 
 		percentImage [0].sizeDelta = new Vector2 (percentSize.x * newProgression * 0.01f, percentSize.y);
 		percentImage [1].sizeDelta = new Vector2 (percentSize.x * newProgression * 0.01f, percentSize.y);

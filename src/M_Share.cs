@@ -65,7 +65,7 @@ public class M_Share : MonoBehaviour
 		screenShotImage.sprite = Sprite.Create (screenshot, new Rect (0, 0, screenshot.width, screenshot.height), new Vector2 (0.5f, 0.5f));
 		yield return new WaitForEndOfFrame ();
 
-		screenShotAsperctRatioFitter.aspectRatio = ((float)screenshot.width / (float)screenshot.height);
+		screenShotAsperctRatioFitter.aspectRatio = ((float)screenshot.width / screenshot.height);
 		M_Menu.I.ChooseScene (13, -1, -1, -1, -1);
 
 	

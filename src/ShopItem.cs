@@ -63,9 +63,9 @@ public class ShopItem : MonoBehaviour
         price = M_Shop.I.minBallPrice;
         // Under "Content", sibling order sets the index, so the list must follow characterPrefabs
         // order. Elsewhere the serialized index is kept.
-        if (base.transform.parent.name == "Content")
+        if (transform.parent.name == "Content")
         {
-            characterIndex = base.transform.GetSiblingIndex();
+            characterIndex = transform.GetSiblingIndex();
         }
 
         // Character 0 is always unlocked, which keeps the default selection of 0 usable.
