@@ -45,8 +45,8 @@ public class M_Game : MonoBehaviour {
 
 	public bool isContinueRewardedVideoWatched = false;
 
-	int xx;
-	int yy;
+	int nextPickupBoxCount;
+	int boxCount;
 
 	int aligmentAngle;
 
@@ -104,8 +104,8 @@ public class M_Game : MonoBehaviour {
 	public void StartGame (bool isResetScore, string scene) {
 		controlDirection = M_Settings.I.ControlDirection;
 
-		xx = UnityEngine.Random.Range(3, 5);
-		yy = UnityEngine.Random.Range(0, 3);
+		nextPickupBoxCount = UnityEngine.Random.Range(3, 5);
+		boxCount = UnityEngine.Random.Range(0, 3);
 
 		SetUIColor();
 
@@ -209,15 +209,15 @@ public class M_Game : MonoBehaviour {
 		M_Heyzap.I.GameOverInterstitialShow();
 
 		if (M_Score.I.LastGameTotalDiamond > 0) {
-			int aa = 0;
+			int shownDiamond = 0;
 			// Counts the diamond total up from its value before this run. The duration is 0.1s per
 			// diamond, capped at 0.75s, so 5 diamonds take 0.5s.
 			iTween.ValueTo(gameObject, iTween.Hash("from", (M_Score.I.TotalDiamond - M_Score.I.LastGameTotalDiamond), "to", M_Score.I.TotalDiamond, "time", Mathf.Clamp((M_Score.I.LastGameTotalDiamond * 0.1f), 0, 0.75f), "easetype", iTween.EaseType.linear, "onUpdate", (System.Action<float>)((float newVal) => {
 				M_Score.I.gameOverTotalDiamondText.text = ((int)newVal).ToString();
 
 				// Punches only when the displayed integer changes, not on every tween update.
-				if (aa != (int)newVal){
-					aa = (int)newVal;
+				if (shownDiamond != (int)newVal){
+					shownDiamond = (int)newVal;
 					iTween.PunchScale(M_Score.I.gameOverTotalDiamondText.gameObject, iTween.Hash("amount", new Vector3(1.025f, 1.025f, 1.025f), "time", 0.09f));
 				}
 			})));
@@ -302,10 +302,10 @@ public class M_Game : MonoBehaviour {
 			}
 
 			int tempNum = UnityEngine.Random.Range (0, 10);
-			bool kk = true;
+			bool isSearching = true;
 			// Picks a white slot different from the previous circle's, so consecutive circles
 			// never line up their gaps.
-			while (kk) {
+			while (isSearching) {
 				if (tempWhiteIndex != tempNum) {
 					tempWhiteIndex = tempNum;
 					break;
@@ -358,12 +358,11 @@ public class M_Game : MonoBehaviour {
 						isDiffEmpty = true;
 					}
 
-					// xx and yy decide pickup placement: when yy catches xx, the next
-					// zero-difficulty box gets a pickup (two in three a white point, otherwise a
-					// diamond). Pickups then usually push xx further ahead, while non-matching
-					// boxes advance yy. The first pickup comes after 3–4 boxes from the random
-					// start values.
-					if (yy == xx) {
+					// When boxCount catches nextPickupBoxCount, the next zero-difficulty box gets a
+					// pickup (two in three a white point, otherwise a diamond). Pickups then usually
+					// push nextPickupBoxCount further ahead, while non-matching boxes advance
+					// boxCount. The first pickup comes after 3–4 boxes from the random start values.
+					if (boxCount == nextPickupBoxCount) {
 						if (!isDiffEmpty) {
 							if (UnityEngine.Random.Range(0, 3) != 0) {
 								GameObject temp = Instantiate(whitePointContPrefab);
@@ -382,7 +381,7 @@ public class M_Game : MonoBehaviour {
 							}
 
 							if (UnityEngine.Random.Range(0, 10) != 0) {
-								xx += UnityEngine.Random.Range(0, 3);
+								nextPickupBoxCount += UnityEngine.Random.Range(0, 3);
 							}
 						}
 					} else {
@@ -397,7 +396,7 @@ public class M_Game : MonoBehaviour {
 						} else {
 							tempBox.whitePointCont = whitePointContFake;
 						}
-						yy++;
+						boxCount++;
 					}
 				}
 			}

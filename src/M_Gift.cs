@@ -178,7 +178,7 @@ public class M_Gift : MonoBehaviour {
 
 		yield return new WaitForSeconds(0.25f);
 
-		int txxx = 0;
+		int addedDiamond = 0;
 		for(int i = 0; i < diamondMax; i ++)
 		{
 			iTween.MoveTo(diamondArray[i] , iTween.Hash("position",new Vector3(0,0,0),"time",0.5f,"islocal",true,"easetype",iTween.EaseType.spring));
@@ -187,14 +187,14 @@ public class M_Gift : MonoBehaviour {
 
 			// Integer share per diamond; e.g. 37 diamonds over 20 objects gives 1 each, and the
 			// remaining 17 are added after the loop.
-			int xxx = diamondCount/diamondMax;
-			txxx += xxx;
-			M_Score.I.TotalDiamond += xxx;
+			int diamondShare = diamondCount/diamondMax;
+			addedDiamond += diamondShare;
+			M_Score.I.TotalDiamond += diamondShare;
 
 			yield return new WaitForSeconds(0.025f);
 		}
 		// Adds the remainder so the total credited always equals diamondCount, e.g. 37 - 20 = 17.
-		M_Score.I.TotalDiamond += diamondCount-txxx;
+		M_Score.I.TotalDiamond += diamondCount-addedDiamond;
 		yield return new WaitForSeconds(0.4f);
 		
 
